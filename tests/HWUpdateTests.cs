@@ -8,7 +8,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using gdGCS;
-using gdGCS.Forms.Dialogs;
 using gdGCS.GDMavlink;
 using Xunit;
 
