@@ -62,8 +62,10 @@ namespace HWUpdatePlugin
 
         private void BTN_Close_Click(object sender, EventArgs e)
         {
-            // Stops the background parameter read started by the parameter upload button.
+            // Stops the background parameter read started by the parameter upload button, and the
+            // timer that copies the log.
             cts.Cancel();
+            StatusUpdateTimer.Dispose();
             Close();
         }
 
@@ -265,9 +267,10 @@ namespace HWUpdatePlugin
 
         /// <summary>
         /// The vehicle connection must be closed first, because the uploader opens the board's
-        /// serial port itself. The upload runs on a worker thread, so the UI stays responsive.
+        /// serial port itself. The upload runs on a worker thread, so the UI stays responsive, and
+        /// the buttons stay off until it ends.
         /// </summary>
-        private void BTN_FirmwareUpload_Click(object sender, EventArgs e)
+        private async void BTN_FirmwareUpload_Click(object sender, EventArgs e)
         {
             using(OpenFileDialog fd = new OpenFileDialog())
             {
@@ -291,7 +294,8 @@ namespace HWUpdatePlugin
                         BTN_FirmwareUpload.Enabled = false;
                         BTN_ParameterUpload.Enabled = false;
                     }));
-                    Task<bool>.Run(() => PX4Update(file));
+                    // WhenAny waits for the end without rethrowing a failed upload.
+                    await Task.WhenAny(Task<bool>.Run(() => PX4Update(file)));
                 }
                 this.Invoke(new MethodInvoker(() =>
                 {
@@ -321,7 +325,10 @@ namespace HWUpdatePlugin
             }));
             if (message.Length > 0)
             {
-                StatusLog.AppendLine(message);
+                lock (StatusLog)
+                {
+                    StatusLog.AppendLine(message);
+                }
             }
         }
 
@@ -335,7 +342,10 @@ namespace HWUpdatePlugin
             {
                 this.Invoke(new MethodInvoker(() =>
                 {
-                    StatusLogBox.Text = StatusLog.ToString();
+                    lock (StatusLog)
+                    {
+                        StatusLogBox.Text = StatusLog.ToString();
+                    }
                     StatusLogBox.Invalidate();
                 }));
             }

@@ -161,6 +161,22 @@ namespace HWUpdatePlugin.Tests
             Assert.EndsWith("Firmware update successful. Please replug battery." + Environment.NewLine, Log(window));
             Assert.True(PX4Update(window));
             Assert.EndsWith("No need to upload. Already on the board." + Environment.NewLine, Log(window));
+
+            // Through the button, Close stays off until the upload in the background has ended.
+            MainView.MavConnection = null;
+            var close = (Control)Field(window, "BTN_Close");
+            OnUi(() =>
+            {
+                Call(window, "BTN_FirmwareUpload_Click", null, EventArgs.Empty);
+                return Task.FromResult(0);
+            }, dialog =>
+            {
+                dialog.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = Path.Combine(here, "fmu.px4");
+                dialog.AcceptButton.PerformClick();
+            });
+            Assert.False(close.Enabled);
+            Assert.True(SpinWait.SpinUntil(() => close.Enabled, TimeSpan.FromSeconds(30)));
+            Assert.EndsWith("No need to upload. Already on the board." + Environment.NewLine, Log(window));
         }
 
         [Fact]
