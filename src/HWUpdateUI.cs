@@ -637,7 +637,7 @@ namespace HWUpdatePlugin
             this.panel4.Dock = System.Windows.Forms.DockStyle.Top;
             this.panel4.Location = new System.Drawing.Point(10, 3);
             this.panel4.Name = "panel4";
-            this.panel4.Padding = new System.Windows.Forms.Padding(0, 0, 0, NoConfirmationWaitS);
+            this.panel4.Padding = new System.Windows.Forms.Padding(0, 0, 0, 10);
             this.panel4.Size = new System.Drawing.Size(471, 86);
             this.panel4.TabIndex = 5;
             // 
