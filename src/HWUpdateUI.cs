@@ -295,7 +295,7 @@ namespace HWUpdatePlugin
                         BTN_ParameterUpload.Enabled = false;
                     }));
                     // WhenAny waits for the end without rethrowing a failed upload.
-                    await Task.WhenAny(Task<bool>.Run(() => PX4Update(file)));
+                    await Task.WhenAny(Task.Run(() => PX4Update(file)));
                 }
                 this.Invoke(new MethodInvoker(() =>
                 {
